@@ -1,0 +1,87 @@
+using UnityEngine;
+
+/// <summary>
+/// Linear anchor tween with no curve. startAnim is the progress, from 0 to 1.
+/// </summary>
+public class TweenAnchor : MonoBehaviour
+{
+
+    public Vector2 from_AnchorMin;
+    public Vector2 from_AnchorMax;
+    public Vector2 to_AnchorMin;
+    public Vector2 to_AnchorMax;
+    public float duration;
+    public float delay;
+
+    private bool Lerping;
+    private bool Reverse;
+    private float startAnim;
+    private RectTransform rt;
+
+    void Start()
+    {
+        rt = GetComponent<RectTransform>();
+    }
+
+    public void Play()
+    {
+        startAnim = 0;
+        Reverse = false;
+        Lerping = true;
+    }
+    /// <summary>
+    /// Runs progress from 1 back to 0, moving from the to anchors back to the from anchors.
+    /// </summary>
+    public void PlayReverse()
+    {
+        startAnim = 1;
+        Reverse = true;
+        Lerping = true;
+    }
+
+    /// <summary>
+    /// Each array is {min, max}. Any other length logs an error and leaves the anchors unchanged.
+    /// This does not start playback.
+    /// </summary>
+    public void SetAnchor(Vector2[] from, Vector2[] to)
+    {
+        if (from.Length != 2 || to.Length != 2)
+        {
+            Debug.LogError("SetAnchor : Invalid Array Size");
+            return;
+        }
+
+        from_AnchorMin = from[0];
+        from_AnchorMax = from[1];
+        to_AnchorMin = to[0];
+        to_AnchorMax = to[1];
+    }
+
+    void Update()
+    {
+        if (!Lerping)
+            return;
+
+        if (!Reverse)
+        {
+            // Vector2.Lerp clamps its factor, so overshooting 1 or a duration of 0 leaves the
+            // anchors at the end values.
+            startAnim += Time.deltaTime / duration;
+            rt.anchorMin = Vector2.Lerp(from_AnchorMin, to_AnchorMin, startAnim);
+            rt.anchorMax = Vector2.Lerp(from_AnchorMax, to_AnchorMax, startAnim);
+            if (startAnim >= 1)
+            {
+                Lerping = false;
+            }
+        }
+        else {
+            startAnim -= Time.deltaTime / duration;
+            rt.anchorMin = Vector2.Lerp(from_AnchorMin, to_AnchorMin, startAnim);
+            rt.anchorMax = Vector2.Lerp(from_AnchorMax, to_AnchorMax, startAnim);
+            if (startAnim <= 0)
+            {
+                Lerping = false;
+            }
+        }
+    }
+}
