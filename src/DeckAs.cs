@@ -1,0 +1,6 @@
+/// <summary>
+/// The discard pile.
+/// </summary>
+public class DeckAs : AbstractDeck
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A draw pile: the stock, the shown card, the pile under it.
+/// </summary>
+public class DeckDraw : AbstractDeck
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A pile of the board.
+/// </summary>
+public class DeckGame : AbstractDeck
+{
+}
