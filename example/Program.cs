@@ -17,7 +17,7 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
     var command = words.Length > 0 ? words[0] : "";
     int n = -1;
     bool number = words.Length == 2 && int.TryParse(words[1], out n);
-    var buttons = rule ? new LayoutButton[0] : menu.root.GetComponentsInChildren<LayoutButton>();
+    var buttons = menu.root.GetComponentsInChildren<LayoutButton>();
     if (command == "layout" && number && n >= 0 && n < buttons.Length)
     {
         buttons[n].OnClick();
