@@ -54,7 +54,7 @@ public class LayoutScript : MonoBehaviour {
     layoutDecks.Clear();
 
 
-		FileStream fs = new FileStream("Assets/_Layouts/" + j.ToString() + ".txt",FileMode.Open, FileAccess.Read, FileShare.ReadWrite);	
+		using FileStream fs = new FileStream("Assets/_Layouts/" + j.ToString() + ".txt",FileMode.Open, FileAccess.Read, FileShare.ReadWrite);	
     if (fs == null) {
       throw new Exception("Fail to load file " + j + ".txt");
     }
@@ -107,7 +107,7 @@ public class LayoutScript : MonoBehaviour {
     
 		// When replace is true, file i is written. Otherwise the next number from LayoutCount is
 		// used.
-		FileStream fs = new FileStream("Assets/_Layouts/" + (replace ? i.ToString() : Globals.Instance.LayoutCount.val.ToString()) + ".txt",FileMode.OpenOrCreate , FileAccess.Write, FileShare.ReadWrite );
+		using FileStream fs = new FileStream("Assets/_Layouts/" + (replace ? i.ToString() : Globals.Instance.LayoutCount.val.ToString()) + ".txt",FileMode.OpenOrCreate , FileAccess.Write, FileShare.ReadWrite );
     BinaryWriter bw = new BinaryWriter(fs);
     bw.Write(layoutDecks.Count);
     foreach (strLayoutDeck sld in layoutDecks) {

@@ -112,14 +112,15 @@ public abstract class Tween : MonoBehaviour
         UpdateMe(mfrom + (mto - mfrom) * (curve.Evaluate(lerp)));
         if (lerp >= 1)
         {
-            // OnFinish fires at the end of every cycle, including each repeat of Loop and Pong.
-            OnFinish();
             lerp = -1;
             mStarted = false;
 
             if (effect != Effect.None)
                 RestartWithEffect();
             else Stop();
+            // OnFinish fires at the end of every cycle, including each repeat of Loop and Pong, after
+            // the next cycle has started or the tween has stopped, so it may play the tween again.
+            OnFinish();
         }
     }
 
@@ -160,6 +161,7 @@ public abstract class Tween : MonoBehaviour
         Init(mfrom);
         startTime = Time.time;
         lerp = 0;
+        mStarted = false;
         _isForward = true;
     }
 
@@ -171,6 +173,7 @@ public abstract class Tween : MonoBehaviour
         Init(mfrom);
         startTime = Time.time;
         lerp = 0;
+        mStarted = false;
         _isReverse = true;
     }
 

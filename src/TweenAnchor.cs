@@ -16,6 +16,7 @@ public class TweenAnchor : MonoBehaviour
     private bool Lerping;
     private bool Reverse;
     private float startAnim;
+    private float startTime;
     private RectTransform rt;
 
     void Start()
@@ -26,6 +27,7 @@ public class TweenAnchor : MonoBehaviour
     public void Play()
     {
         startAnim = 0;
+        startTime = Time.time + delay;
         Reverse = false;
         Lerping = true;
     }
@@ -35,6 +37,7 @@ public class TweenAnchor : MonoBehaviour
     public void PlayReverse()
     {
         startAnim = 1;
+        startTime = Time.time + delay;
         Reverse = true;
         Lerping = true;
     }
@@ -59,7 +62,7 @@ public class TweenAnchor : MonoBehaviour
 
     void Update()
     {
-        if (!Lerping)
+        if (!Lerping || Time.time < startTime)
             return;
 
         if (!Reverse)

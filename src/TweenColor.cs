@@ -168,13 +168,13 @@ public class TweenColor : MonoBehaviour
 
         if (lerp >= 1)
         {
-            OnFinish();
             lerp = -1;
             mStarted = false;
 
             if (effect != TweenColor.Effect.None)
                 RestartWithEffect();
             else Stop();
+            OnFinish();
         }
     }
 
@@ -216,6 +216,7 @@ public class TweenColor : MonoBehaviour
         graphic.color = mfrom;
         startTime = Time.time;
         lerp = 0;
+        mStarted = false;
         _isForward = true;
     }
 
@@ -227,6 +228,7 @@ public class TweenColor : MonoBehaviour
         graphic.color = mfrom;
         startTime = Time.time;
         lerp = 0;
+        mStarted = false;
         _isReverse = true;
     }
 

@@ -45,6 +45,22 @@ public class TweenTests
     }
 
     [Fact]
+    public void FinishHandlerCanChainAReverseRun()
+    {
+        var tween = Inactive<TweenPosition>(out var go);
+        tween.to = new Vector3(10, 0, 0);
+        tween.time = 0.1f;
+        go.SetActive(true);
+        tween.OnFinish = () => { tween.OnFinish = () => { }; tween.PlayReverse(); };
+
+        tween.Play();
+        Engine.Frames(8);
+        Assert.True(tween.isPlaying);
+        Engine.Frames(8);
+        Assert.Equal(0, go.GetComponent<RectTransform>().anchoredPosition.x);
+    }
+
+    [Fact]
     public void ColorOnChildrenChangesOnlyAlpha()
     {
         var tween = Inactive<TweenColor>(out var go);
@@ -67,18 +83,21 @@ public class TweenTests
     }
 
     [Fact]
-    public void AnchorReverseEndsAtFromAndSetAnchorRefusesWrongSize()
+    public void AnchorReverseWaitsDelayEndsAtFromAndSetAnchorRefusesWrongSize()
     {
         var tween = Inactive<TweenAnchor>(out var go);
         go.SetActive(true);
         tween.SetAnchor(new[] { new Vector2(0, 0), new Vector2(0.5f, 0.5f) }, new[] { new Vector2(0.5f, 0.5f), new Vector2(1, 1) });
         tween.SetAnchor(new[] { new Vector2(9, 9) }, new[] { new Vector2(9, 9) });
         tween.duration = 0.1f;
+        tween.delay = 0.1f;
         Engine.Frames(1);
 
         tween.PlayReverse();
-        Engine.Frames(10);
+        Engine.Frames(3);
         var rt = go.GetComponent<RectTransform>();
+        Assert.Equal(new Vector2(0, 0), rt.anchorMax);
+        Engine.Frames(12);
         Assert.Equal(new Vector2(0, 0), rt.anchorMin);
         Assert.Equal(new Vector2(0.5f, 0.5f), rt.anchorMax);
     }
