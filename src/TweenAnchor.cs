@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Linear anchor tween with no curve. startAnim is the progress, from 0 to 1.
+/// Linear anchor tween with no curve; progress runs from 0 to 1.
 /// </summary>
 public class TweenAnchor : MonoBehaviour
 {
@@ -15,7 +15,7 @@ public class TweenAnchor : MonoBehaviour
 
     private bool Lerping;
     private bool Reverse;
-    private float startAnim;
+    private float progress;
     private float startTime;
     private RectTransform rt;
 
@@ -26,7 +26,7 @@ public class TweenAnchor : MonoBehaviour
 
     public void Play()
     {
-        startAnim = 0;
+        progress = 0;
         startTime = Time.time + delay;
         Reverse = false;
         Lerping = true;
@@ -36,7 +36,7 @@ public class TweenAnchor : MonoBehaviour
     /// </summary>
     public void PlayReverse()
     {
-        startAnim = 1;
+        progress = 1;
         startTime = Time.time + delay;
         Reverse = true;
         Lerping = true;
@@ -69,19 +69,19 @@ public class TweenAnchor : MonoBehaviour
         {
             // Vector2.Lerp clamps its factor, so overshooting 1 or a duration of 0 leaves the
             // anchors at the end values.
-            startAnim += Time.deltaTime / duration;
-            rt.anchorMin = Vector2.Lerp(from_AnchorMin, to_AnchorMin, startAnim);
-            rt.anchorMax = Vector2.Lerp(from_AnchorMax, to_AnchorMax, startAnim);
-            if (startAnim >= 1)
+            progress += Time.deltaTime / duration;
+            rt.anchorMin = Vector2.Lerp(from_AnchorMin, to_AnchorMin, progress);
+            rt.anchorMax = Vector2.Lerp(from_AnchorMax, to_AnchorMax, progress);
+            if (progress >= 1)
             {
                 Lerping = false;
             }
         }
         else {
-            startAnim -= Time.deltaTime / duration;
-            rt.anchorMin = Vector2.Lerp(from_AnchorMin, to_AnchorMin, startAnim);
-            rt.anchorMax = Vector2.Lerp(from_AnchorMax, to_AnchorMax, startAnim);
-            if (startAnim <= 0)
+            progress -= Time.deltaTime / duration;
+            rt.anchorMin = Vector2.Lerp(from_AnchorMin, to_AnchorMin, progress);
+            rt.anchorMax = Vector2.Lerp(from_AnchorMax, to_AnchorMax, progress);
+            if (progress <= 0)
             {
                 Lerping = false;
             }
